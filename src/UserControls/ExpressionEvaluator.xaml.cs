@@ -1,0 +1,69 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using info.lundin.math;
+using System.Collections;
+
+namespace WPFSolution.UserControls
+{
+    /// <summary>
+    /// Interaction logic for ExpressionEvaluator.xaml
+    /// </summary>
+    public partial class ExpressionEvaluator : UserControl
+    {
+        public static readonly DependencyProperty ExpressionPrefixProperty =
+            DependencyProperty.Register("ExpressionPrefix", typeof(string), typeof(ExpressionEvaluator),
+            new PropertyMetadata(null));
+        public static readonly DependencyProperty ExpressionProperty =
+            DependencyProperty.Register("Expression", typeof(string), typeof(ExpressionEvaluator),
+            new PropertyMetadata(null));
+
+        public string ExpressionPrefix 
+        {
+            set { SetValue(ExpressionPrefixProperty, value); }
+            get { return (string)GetValue(ExpressionPrefixProperty); }
+        }
+
+        public string Expression
+        {
+            set { SetValue(ExpressionProperty, value); }
+            get { return (string)GetValue(ExpressionProperty); }
+        }
+
+        private string _variableName;
+        public string VariableName { get => _variableName; set => _variableName = value; }
+
+        ExpressionParser _parser = new ExpressionParser();
+
+        public ExpressionEvaluator()
+        {
+            InitializeComponent();
+            mainPanel.DataContext = this;
+        }
+
+        public double? Evaluate( double varValue)
+        {
+            try
+            {
+                // A fresh table per call; the value is passed as text, in the current culture's
+                // number format.
+                Hashtable expresssionVariables = new Hashtable();
+                // Hashtable.Add throws on a null key, so VariableName must be set first; that
+                // error is then reported like a parse error.
+                expresssionVariables.Add(VariableName, varValue.ToString());
+                double res = _parser.Parse(expressionTextBox.Text, expresssionVariables);
+                // NaN is treated as a failure, so callers get null rather than NaN.
+                if (Double.IsNaN(res)) throw new Exception("Got NAN as a value!");
+                // A successful evaluation clears any earlier error message.
+                expressionParseErrorTextBox.Text = "";
+                return res;
+            }
+            catch (Exception e)
+            {
+                expressionParseErrorTextBox.Text = e.Message;
+                return null;
+            }
+        }
+    }
+}
