@@ -5,10 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using NumericalData.DifferentialEquations.Operations.InitialValueProblem;
 using NumericalData.DifferentialEquations.Data;
-using NumericalData.DifferentialEquations.Operations.BoundaryValueProblem;
-using NumericalData.DifferentialEquations.Operations;
 
 namespace WPFSolution
 {

@@ -46,13 +46,13 @@ namespace WPFSolution.UserControls
         {
             try
             {
-                // A fresh table per call; the value is passed as text, in the current culture's
-                // number format.
-                Hashtable expresssionVariables = new Hashtable();
-                // Hashtable.Add throws on a null key, so VariableName must be set first; that
+                // The parser's values are renewed per call; the value is passed as text, in the
+                // current culture's number format.
+                _parser.Values.Clear();
+                // Values.Add throws on a null key, so VariableName must be set first; that
                 // error is then reported like a parse error.
-                expresssionVariables.Add(VariableName, varValue.ToString());
-                double res = _parser.Parse(expressionTextBox.Text, expresssionVariables);
+                _parser.Values.Add(VariableName, varValue.ToString());
+                double res = _parser.Parse(expressionTextBox.Text);
                 // NaN is treated as a failure, so callers get null rather than NaN.
                 if (Double.IsNaN(res)) throw new Exception("Got NAN as a value!");
                 // A successful evaluation clears any earlier error message.

@@ -9,7 +9,6 @@ using System.Windows.Media;
 
 using System.Windows.Controls.DataVisualization.Charting;
 
-using Drawing;
 
 using GraphEntities;
 using Point = GraphEntities.Point;

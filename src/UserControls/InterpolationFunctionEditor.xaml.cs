@@ -6,11 +6,8 @@ using System.Windows.Input;
 
 using System.Windows.Forms;
 
-using GUIResourceProvider;
-using WPFSolution.Windows;
 
 using NumericalData.Interpolation.Data;
-using WPFSolution.UserControls.Graphs;
 
 using WPFSolution.CommonOperations;
 namespace WPFSolution.UserControls

@@ -9,7 +9,6 @@ using System.Diagnostics;
 using NumericalData;
 using NumericalData.Systems;
 using NumericalData.SolvationMethods;
-using NumericalData.SolvationMethods.Sync;
 using NumericalData.SolvationMethods.Async;
 using Vector = NumericalData.Vector;
 

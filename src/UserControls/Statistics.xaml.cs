@@ -410,8 +410,8 @@ namespace WPFSolution.UserControls
                 Points ups = new Points();
                 Points downs = new Points();
 
-                // Stops one short of the count, so the last dimension gets no variance band.
-                for (int dimIndex = 0; dimIndex < avgValues.Count - 1; dimIndex++)
+                // One band point per dimension, the last one included.
+                for (int dimIndex = 0; dimIndex < avgValues.Count; dimIndex++)
                 {
                     // The band is the average plus or minus the dispersion value at the same
                     // index, e.g. 10 with dispersion 2 gives 12 and 8.
