@@ -172,13 +172,14 @@ namespace NumericalData.Tests
         public void Cancel_EndsInCanceledOnTheCallersContext()
         {
             var context = new CountingContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(context);
             var outcome = new Outcome<DiagnosticsAnswer>();
             SLAE task = new SLAE(MatrixGenerators<SquareMatrix>.GeneratePositiveDefinedMatrix(100, Avg), Vector.Generate(100, Avg));
 
             CancellationTokenSource source = new AdaptiveExplicitSolvationMethod()
                 .AsyncSolve(task, 0, false, int.MaxValue, outcome.Done, outcome.Failed, outcome.Canceled);
-            SynchronizationContext.SetSynchronizationContext(null);
+            SynchronizationContext.SetSynchronizationContext(previous);
             Thread.Sleep(100);
             source.Cancel();
 
