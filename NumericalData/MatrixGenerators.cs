@@ -118,12 +118,9 @@ namespace NumericalData
         /// </summary>
         private static void SetDominantDiagonal(double[][] rows, double averageElementValue, Func<int, int, double> element)
         {
-            var diagonal = new double[rows.Length];
             for (int i = 0; i < rows.Length; i++)
-                diagonal[i] = Enumerable.Range(0, rows.Length).Where(j => j != i).Sum(j => Math.Abs(element(i, j)))
-                              + RandomValues.NonNegative(averageElementValue);
-            for (int i = 0; i < rows.Length; i++)
-                rows[i][i] = diagonal[i];
+                rows[i][i] = Enumerable.Range(0, rows.Length).Where(j => j != i).Sum(j => Math.Abs(element(i, j)))
+                             + RandomValues.NonNegative(averageElementValue);
         }
 
         private static double[][] CreateRows(int dimention, Func<int, int, double> element)

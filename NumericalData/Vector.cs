@@ -49,7 +49,7 @@ namespace NumericalData
 
         internal double Norm()
         {
-            return Math.Sqrt(_elements.Sum(element => element * element));
+            return Math.Sqrt(Dot(this));
         }
 
         internal double DistanceTo(Vector other)
