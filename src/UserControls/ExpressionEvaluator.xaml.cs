@@ -46,12 +46,12 @@ namespace WPFSolution.UserControls
         {
             try
             {
-                // The parser's values are renewed per call; the value is passed as text, in the
-                // current culture's number format.
+                // The parser's values are renewed per call; the value is passed as a number, since
+                // a value given as text is not read again by later parses.
                 _parser.Values.Clear();
                 // Values.Add throws on a null key, so VariableName must be set first; that
                 // error is then reported like a parse error.
-                _parser.Values.Add(VariableName, varValue.ToString());
+                _parser.Values.Add(VariableName, varValue);
                 double res = _parser.Parse(expressionTextBox.Text);
                 // NaN is treated as a failure, so callers get null rather than NaN.
                 if (Double.IsNaN(res)) throw new Exception("Got NAN as a value!");
