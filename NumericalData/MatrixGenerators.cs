@@ -50,8 +50,8 @@ namespace NumericalData
         }
 
         /// <summary>
-        /// Symmetric, with a positive diagonal that strictly dominates each row, hence positive
-        /// definite.
+        /// Symmetric, with a positive diagonal above twice the sum of each row's other elements,
+        /// hence positive definite.
         /// </summary>
         public static T GeneratePositiveDefinedMatrix(int dimention, double averageElementValue)
         {
@@ -75,7 +75,7 @@ namespace NumericalData
         }
 
         /// <summary>
-        /// Strict row dominance: |a_ii| is greater than the sum of |a_ij| over j != i.
+        /// Strict row dominance: |a_ii| is greater than twice the sum of |a_ij| over j != i.
         /// </summary>
         public static T GenerateMatrixWithDiagonalDominance(int dimention, double averageElementValue)
         {
@@ -85,7 +85,7 @@ namespace NumericalData
         }
 
         /// <summary>
-        /// Strict column dominance: |a_jj| is greater than the sum of |a_ij| over i != j.
+        /// Strict column dominance: |a_jj| is greater than twice the sum of |a_ij| over i != j.
         /// </summary>
         public static T GenerateMatrixWithImplicitDiagonalDominance(int dimention, double averageElementValue)
         {
@@ -114,12 +114,13 @@ namespace NumericalData
         }
 
         /// <summary>
-        /// Sets each a_ii to the sum of |element(i, j)| over j != i plus a positive random value.
+        /// Sets each a_ii to twice the sum of |element(i, j)| over j != i plus a positive random
+        /// value, so the Jacobi contraction stays about 1/2 at every dimension.
         /// </summary>
         private static void SetDominantDiagonal(double[][] rows, double averageElementValue, Func<int, int, double> element)
         {
             for (int i = 0; i < rows.Length; i++)
-                rows[i][i] = Enumerable.Range(0, rows.Length).Where(j => j != i).Sum(j => Math.Abs(element(i, j)))
+                rows[i][i] = 2 * Enumerable.Range(0, rows.Length).Where(j => j != i).Sum(j => Math.Abs(element(i, j)))
                              + RandomValues.NonNegative(averageElementValue);
         }
 

@@ -189,18 +189,24 @@ namespace NumericalData.Tests
         }
 
         [Fact]
-        public void LargeSystem_IsGeneratedAndSolved()
+        public void LargeSystem_IsGeneratedAndSolvedAtTheTabsDefaults()
         {
+            const int n = 1000;
             var generated = new Outcome<SquareMatrix>();
-            MatrixGenerators<SquareMatrix>.AsyncMatrixGenerate(200, Avg, MatrixGenerators<SquareMatrix>.GenerateMatrixWithDiagonalDominance,
+            MatrixGenerators<SquareMatrix>.AsyncMatrixGenerate(n, Avg, MatrixGenerators<SquareMatrix>.GenerateMatrixWithDiagonalDominance,
                 generated.Done, generated.Failed, generated.Canceled);
             var matrix = Assert.IsType<SquareMatrix>(generated.Wait());
 
-            Vector b = Vector.Generate(200, Avg);
-            var result = Assert.IsType<DiagnosticsAnswer>(Solve(new YakobiImplicitMethod(), new SLAE(matrix, b), 1e-6, 10000));
-            double residual = Math.Sqrt(Enumerable.Range(0, 200).Sum(i => Math.Pow(Enumerable.Range(0, 200).Sum(j => matrix[i, j] * result.AnswerVector[j]) - b[i], 2)));
+            Vector b = Vector.Generate(n, Avg);
+            var solved = new Outcome<DiagnosticsAnswer>();
+            new YakobiImplicitMethod().AsyncSolve(new SLAE(matrix, b), 1e-3, false, 1000, solved.Done, solved.Failed, solved.Canceled);
+            var result = Assert.IsType<DiagnosticsAnswer>(solved.Wait());
+            double residual = Math.Sqrt(Enumerable.Range(0, n).Sum(i => Math.Pow(Enumerable.Range(0, n).Sum(j => matrix[i, j] * result.AnswerVector[j]) - b[i], 2)));
             Assert.Equal(residual, result.ResidualNorm, 9);
-            Assert.True(residual < 1e-3 * Math.Sqrt(200) * Avg);
+            // With a contraction of about 1/2, a last step below the accuracy leaves an error of
+            // about the accuracy, so the residual is within the accuracy times the largest row sum.
+            double rowSum = Enumerable.Range(0, n).Max(i => Enumerable.Range(0, n).Sum(j => Math.Abs(matrix[i, j])));
+            Assert.True(residual < 1e-3 * rowSum);
         }
 
         [Fact]
