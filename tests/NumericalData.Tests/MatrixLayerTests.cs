@@ -55,10 +55,11 @@ namespace NumericalData.Tests
             return new SLAE(matrix, new Vector(b));
         }
 
-        private static object Solve(IAsyncSolvable<DiagnosticsAnswer> method, SLAE task, double accuracy, int maxIterations)
+        private static object Solve(IAsyncSolvable<DiagnosticsAnswer> method, SLAE task, double accuracy, int maxIterations,
+            bool startVectorIsZero = true)
         {
             var outcome = new Outcome<DiagnosticsAnswer>();
-            method.AsyncSolve(task, accuracy, true, maxIterations, outcome.Done, outcome.Failed, outcome.Canceled);
+            method.AsyncSolve(task, accuracy, startVectorIsZero, maxIterations, outcome.Done, outcome.Failed, outcome.Canceled);
             object result = outcome.Wait();
             Assert.Equal(1, outcome.Calls);
             return result;
@@ -198,9 +199,7 @@ namespace NumericalData.Tests
             var matrix = Assert.IsType<SquareMatrix>(generated.Wait());
 
             Vector b = Vector.Generate(n, Avg);
-            var solved = new Outcome<DiagnosticsAnswer>();
-            new YakobiImplicitMethod().AsyncSolve(new SLAE(matrix, b), 1e-3, false, 1000, solved.Done, solved.Failed, solved.Canceled);
-            var result = Assert.IsType<DiagnosticsAnswer>(solved.Wait());
+            var result = Assert.IsType<DiagnosticsAnswer>(Solve(new YakobiImplicitMethod(), new SLAE(matrix, b), 1e-3, 1000, false));
             double residual = Math.Sqrt(Enumerable.Range(0, n).Sum(i => Math.Pow(Enumerable.Range(0, n).Sum(j => matrix[i, j] * result.AnswerVector[j]) - b[i], 2)));
             Assert.Equal(residual, result.ResidualNorm, 9);
             // With a contraction of about 1/2, a last step below the accuracy leaves an error of
