@@ -10,9 +10,9 @@ namespace WPFSolution.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var val = double.Parse((value).ToString());
-            // Labels with a fractional part are blanked: 2.5 gives an empty string and 3 gives 3.
-            // A negative value such as -2.5 has a negative remainder, so it is kept.
-            if (val % 1 > 0)
+            // Labels with a fractional part are blanked: 2.5 and -2.5 give an empty string and 3
+            // gives 3.
+            if (val % 1 != 0)
                 return string.Empty;
             else return val;
         }

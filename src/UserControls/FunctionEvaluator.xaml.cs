@@ -248,6 +248,14 @@ namespace WPFSolution.UserControls
         {
             string expressionText = expressionTextBox.Text;
 
+            // The current expression comes before older entries with the same text, such as an
+            // earlier grid loaded from a file of the same name.
+            if (CurrentExpression != null && CurrentExpression.Expression == expressionText)
+            {
+                expression = CurrentExpression;
+                return expression.IsValid;
+            }
+
             foreach (KeyValuePair<string, ExpressionContainer> container in _history)
             {
                 if (container.Value.Expression == expressionText)
@@ -283,8 +291,8 @@ namespace WPFSolution.UserControls
                 Historiate(container);
                 LoadExpressionInfo(container);
                 // Also re-runs the text box entry, which LoadExpressionInfo has just filled with
-                // the loaded text. That text is then rebuilt from the current interval and points,
-                // and may replace the loaded container as current.
+                // the loaded text. A file name does not parse as an expression, so the entry finds
+                // the loaded container, which is current, and keeps it.
                 OperateExpression();
                 return true;
             }

@@ -82,8 +82,8 @@ namespace WPFSolution.UserControls
 
             int pointsCount = this.GetNumberOfPoints();
 
-            // For 0 to 10 with 101 points this shows 10/101, about 0.099.
-            intervalWidthTextBox.Text = ((stop - start) / pointsCount).ToString();
+            // The gap between neighbouring points: for 0 to 10 with 101 points, 10/100 = 0.1.
+            intervalWidthTextBox.Text = ((stop - start) / (pointsCount - 1)).ToString();
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace WPFSolution.UserControls
                     this.MatrixOptionsGroupBox.IsEnabled = true;
 
                     ChangeStatus("");
-                    SetCalculationStatus("Calculated!");
+                    CalculationStatusTextBlock.Text = "";
                     this.ProcessStatusGroupBox.Visibility = Visibility.Hidden;
                     this.CancelButton.Visibility = Visibility.Hidden;
                     this.SolveButton.Visibility = Visibility.Visible;
@@ -226,6 +226,7 @@ namespace WPFSolution.UserControls
         {
             this.AnswerGroupBox.SetAnswer(ans, false);
             ToggleEnablenessParametersPanel();
+            CalculationStatusTextBlock.Text = "Calculated!";
         }
 
         private void GotException(Exception exc)

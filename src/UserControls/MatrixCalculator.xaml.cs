@@ -566,21 +566,21 @@ namespace WPFSolution.UserControls
 
             IAsyncSolvable<DiagnosticsAnswer> solveMethod = MethodsComboBox.SelectedMethod;
 
-            // Only AsyncSolve is guarded by this if, with no braces. The status is set to busy
-            // even when no method is selected, and then nothing clears it.
+            // With no method selected nothing starts and the status stays ready.
             if (solveMethod != null)
+            {
+                solveMethod.AsyncSolve(task,
+                                       GetAccuracy(),
+                                       StartVectorZero,
+                                       maximumIterationsCount,
+                                       answerObtained,
+                                       answerObtainingException,
+                                       calculationCanceled);
 
-            solveMethod.AsyncSolve(task,
-                                   GetAccuracy(),
-                                   StartVectorZero,
-                                   maximumIterationsCount,
-                                   answerObtained,
-                                   answerObtainingException,
-                                   calculationCanceled);
-
-            // The status is set after the asynchronous start. The callbacks reset it through
-            // ChangeStatus("").
-            ChangeStatus("Calculating Result");
+                // The status is set after the asynchronous start. The callbacks reset it through
+                // ChangeStatus("").
+                ChangeStatus("Calculating Result");
+            }
         }
 
         private void AnswerObtained(DiagnosticsAnswer ans)
@@ -605,11 +605,11 @@ namespace WPFSolution.UserControls
         }
 
         /// <summary>
-        /// When the calculation is canceled, nothing is done here, so the status stays busy.
+        /// A canceled calculation leaves the status ready again.
         /// </summary>
         private void CalculationCanceled(OperationCanceledException exc)
         {
-
+            ChangeStatus("");
         }
     }
 }

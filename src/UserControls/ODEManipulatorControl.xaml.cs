@@ -76,8 +76,8 @@ namespace WPFSolution.UserControls
             // tabs are built.
             var answer = e.Result as ODEAnswer;
 
-            // DoWork handlers are detached first so the shared worker can be started again without
-            // running this control's solver twice.
+            // This control's handlers are detached first so the shared worker can be started again
+            // without running this control's solver or handlers twice.
             ReNewWorker();
 
             if (null != answer && !e.Cancelled)
@@ -129,6 +129,8 @@ namespace WPFSolution.UserControls
         {
             _worker.DoWork -= WorkerDoSimpleAsync;
             _worker.DoWork -= WorkerDoAdaptiveAsync;
+            _worker.RunWorkerCompleted -= WorkerRunWorkerCompleted;
+            _worker.ProgressChanged -= WorkerProgressChanged;
         }
 
         private void RunAsyncSolvation()

@@ -106,8 +106,8 @@ namespace WPFSolution.UserControls
         private void ExpressionTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
             var textBox = (TextBox)sender;
-            // The arguments are lower bound 0, upper bound double.MaxValue and fallback
-            // double.MinValue, in the same order as the call in the other control.
+            // The arguments are fallback 0, upper bound double.MaxValue and lower bound
+            // double.MinValue, the most negative double, in the helper's order.
             textBox.Text = GUIManipulator.GetDoubleValue(textBox, 0, double.MaxValue, double.MinValue).ToString();
         }
 

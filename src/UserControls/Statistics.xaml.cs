@@ -84,15 +84,16 @@ namespace WPFSolution.UserControls
                 {
                     CompareOptionsGroupBox.IsEnabled = true;
                     ChangeStatus("");
-                    // Runs on every re-enable, including after an error or cancel, so the status
-                    // reads "Calculated!" in those cases too.
-                    SetCalculationStatus("Calculated!", 0);
+                    // Runs on every re-enable, including after an error or cancel; only a
+                    // completed run then reads "Calculated!".
+                    SetCalculationStatus("", 0);
                     CancelButton.Visibility = Visibility.Hidden;
                 }
                 else
                 {
                     CompareOptionsGroupBox.IsEnabled = false;
                     ChangeStatus("Busy, Calculating");
+                    CancelButton.Visibility = Visibility.Visible;
                 }
             }
         }
@@ -259,9 +260,9 @@ namespace WPFSolution.UserControls
                 double accuracy = GetAccuracy();
 
                 var methodsToTest = GetFunctionsListFromListBox();
-                // With no list box there is nothing to run and the panel stays enabled. An empty
-                // selection still starts a run with no methods.
-                if (methodsToTest == null) return;
+                // With no list box or no selected method there is nothing to run and the panel
+                // stays enabled.
+                if (methodsToTest == null || methodsToTest.Count == 0) return;
 
                 // Disables the parameters before the run starts so the inputs cannot change while
                 // the statistics are built.
@@ -305,14 +306,15 @@ namespace WPFSolution.UserControls
         {
             BuildGraphics(allstats);
             ToggleEnablenessParametersPanel();
+            SetCalculationStatus("Calculated!", 0);
         }
 
         private void BuildGraphics(StatisticsContainer[] allstats)
         {
             ClearAllCharts();
 
-            // Every container is assumed to have the same number of parameters as the first; an
-            // empty result array throws here.
+            // Every container is assumed to have the same number of parameters as the first; a run
+            // is only started with at least one method, so the array is never empty.
             int dimLevels = allstats[0].NumberOfParameters;
             for (int i = 0; i < dimLevels; i++)
             {
@@ -344,16 +346,15 @@ namespace WPFSolution.UserControls
 
             Chart chart = new Chart();
 
-            // Resources.FindName looks up names, not resource keys, so these lookups may return
-            // null and leave the defaults.
-            chart.Background = (Brush)this.Resources.FindName("chartGraphBackGroundBrush");
-            chart.ChartAreaStyle = (Style)this.FindName("chartAreaStyle");
+            // Resources are looked up by key; a key that is not defined leaves the default.
+            chart.Background = (Brush)this.TryFindResource("chartGraphBackGroundBrush");
+            chart.ChartAreaStyle = (Style)this.TryFindResource("chartAreaStyle");
             
             chart.Title = name + "/Dimention Dependence";
 
             chart.Axes.Add(new LinearAxis() // Horizontal axis for dimention values 
             {
-                AxisLabelStyle = (Style)this.Resources.FindName("NumericAxisLabel"),
+                AxisLabelStyle = (Style)this.TryFindResource("NumericAxisLabel"),
                 Orientation = AxisOrientation.X,
                 Title = "Dimentions",
                 ShowGridLines = true
