@@ -32,7 +32,7 @@ namespace WPFSolution
         {
             var closedTab = (UserControls.CloseableTabItem)sender;
             var progress = (ProgressBar)((StackPanel)closedTab.Header).Children[1];
-            var worker = progress.Tag as BackgroundWorker; ;
+            var worker = progress.Tag as BackgroundWorker;
             if (worker != null)
             {
                 // A visible bar means the worker has reported progress and has not completed, so

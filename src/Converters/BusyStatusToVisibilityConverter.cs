@@ -16,7 +16,7 @@ namespace WPFSolution.Converters
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Hidden maps to false, the same as Collapsed.
-            return (Visibility)value == Visibility.Visible ? true : false;                
+            return (Visibility)value == Visibility.Visible;
         }
     }
 }

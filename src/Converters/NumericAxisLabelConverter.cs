@@ -9,7 +9,7 @@ namespace WPFSolution.Converters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var val = double.Parse((value).ToString());
+            var val = double.Parse(value.ToString());
             // Labels with a fractional part are blanked: 2.5 and -2.5 give an empty string and 3
             // gives 3.
             if (val % 1 != 0)

@@ -89,8 +89,7 @@ namespace WPFSolution.UserControls
                 // One cell is made per element, so very long vectors create many controls.
                 for (int i = 0; i < vec.Length; i++)
                 {
-                    AnswerVectorStackPanel.Children.Add(CreateCell(string.Format("{0}", vec[i]),
-                        string.Format("{0}", i.ToString())));
+                    AnswerVectorStackPanel.Children.Add(CreateCell(vec[i].ToString(), i.ToString()));
                 }
             }
         }

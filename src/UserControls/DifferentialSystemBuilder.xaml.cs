@@ -93,12 +93,9 @@ namespace WPFSolution.UserControls
 
         private void CalculateIntervalWidth()
         {
-            double intStart;
-            intStart = GetIntStart();
-            double intStop;
-            intStop = GetIntStop();
-            int pointsNumber;
-            pointsNumber = GetNumberOfPoints();
+            double intStart = GetIntStart();
+            double intStop = GetIntStop();
+            int pointsNumber = GetNumberOfPoints();
 
             // Example: from 0, to 1, 50 points gives 0.02. The divisor is the point count, not
             // count minus one. Never a division by zero, since the count is at least 50.
@@ -152,10 +149,8 @@ namespace WPFSolution.UserControls
         public CauchyProblemContainer GetCauchyProblemContainer()
         {
             List<string> systemRightParts = systemEvaluator.GetSystemRightPartsList();
-            List<double> intialValues = systemEvaluator.GetSystemStartValues();
-            CauchyProblemContainer result = new CauchyProblemContainer(systemRightParts, intialValues, GetIntStart(), GetIntStop());
-
-            return result;
+            List<double> initialValues = systemEvaluator.GetSystemStartValues();
+            return new CauchyProblemContainer(systemRightParts, initialValues, GetIntStart(), GetIntStop());
         }
 
 

@@ -31,8 +31,7 @@ namespace WPFSolution.UserControls
             get { return (string)GetValue(ExpressionProperty); }
         }
 
-        private string _variableName;
-        public string VariableName { get => _variableName; set => _variableName = value; }
+        public string VariableName { get; set; }
 
         ExpressionParser _parser = new ExpressionParser();
 

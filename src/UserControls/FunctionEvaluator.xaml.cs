@@ -272,8 +272,7 @@ namespace WPFSolution.UserControls
         private bool TryCreateExpressionFromText(out ExpressionContainer exp)
         {
             // Uses "x" as the variable name, so typed expressions must use x.
-            ExpressionContainer expression = new ExpressionContainer(expressionTextBox.Text, "x", IntervalStart, IntervalStop, PointsNumber, InterpolationOrder);
-            exp = expression;
+            exp = new ExpressionContainer(expressionTextBox.Text, "x", IntervalStart, IntervalStop, PointsNumber, InterpolationOrder);
             return exp.IsValid;
         }
 

@@ -560,10 +560,6 @@ namespace WPFSolution.UserControls
             int maximumIterationsCount = GetMaximumIterations();
             bool StartVectorZero = StartVectorIsZeroCheckBox.IsChecked ?? false;
 
-            Action<DiagnosticsAnswer> answerObtained = AnswerObtained;
-            Action<Exception> answerObtainingException = AnswerObtainingException;
-            Action<OperationCanceledException> calculationCanceled = CalculationCanceled;
-
             IAsyncSolvable<DiagnosticsAnswer> solveMethod = MethodsComboBox.SelectedMethod;
 
             // With no method selected nothing starts and the status stays ready.
@@ -573,9 +569,9 @@ namespace WPFSolution.UserControls
                                        GetAccuracy(),
                                        StartVectorZero,
                                        maximumIterationsCount,
-                                       answerObtained,
-                                       answerObtainingException,
-                                       calculationCanceled);
+                                       AnswerObtained,
+                                       AnswerObtainingException,
+                                       CalculationCanceled);
 
                 // The status is set after the asynchronous start. The callbacks reset it through
                 // ChangeStatus("").
