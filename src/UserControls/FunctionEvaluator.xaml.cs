@@ -146,8 +146,8 @@ namespace WPFSolution.UserControls
                 FontWeight = FontWeights.Bold
             };
 
-            // Double-click, despite the handler's name, reselects and reloads the entry.
-            history_item.MouseDoubleClick += new MouseButtonEventHandler(historyItem_MouseDown);
+            // Double-click reselects and reloads the entry.
+            history_item.MouseDoubleClick += historyItem_MouseDoubleClick;
             historyContainer.Items.Add(history_item);
         }
 
@@ -194,7 +194,7 @@ namespace WPFSolution.UserControls
         #endregion
 
         #region UI Events Delegates
-        private void historyItem_MouseDown(object sender, MouseButtonEventArgs e)
+        private void historyItem_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             ListBoxItem source = (ListBoxItem)sender;
             string key = source.Tag.ToString();
