@@ -474,9 +474,6 @@ namespace WPFSolution.UserControls
                 // FillSystem with empty set to false.
                 switch (fillMethod.Name)
                 {
-                    // This loads from a file, which can change dimention and replace
-                    // vecOfFreeTerms, so FillSystem below uses the values returned from the file.
-                    // On cancel or failure the status is reset and the grid is left unchanged.
                     case "DiagonalDominanceFiller":
                         matr = NumericalData.MatrixGenerators<SquareMatrix>.GenerateMatrixWithDiagonalDominance
                                                     (dimention, averageMatrixElementValue);
@@ -532,6 +529,9 @@ namespace WPFSolution.UserControls
                         break;
 
                     case "FileContentFiller":
+                        // This loads from a file, which can change dimention and replace
+                        // vecOfFreeTerms, so FillSystem below uses the values returned from the file.
+                        // On cancel or failure the status is reset and the grid is left unchanged.
                         if (!GetSystemFromFile(ref matr, ref vecOfFreeTerms, ref dimention))
                         {
                             ChangeStatus("");
